@@ -39,7 +39,7 @@ public class StartM : MonoBehaviour
 	{
 		if (!System.IO.File.Exists(path))
 		{
-			System.IO.File.Create(path);
+			System.IO.File.Create(path).Close();
 		}
 	}
 

@@ -217,7 +217,7 @@ namespace UnityEngine
 			return (T)AddComponent(typeof(T));
 		}
 
-		private Component AddComponent(Type type)
+		public Component AddComponent(Type type)
 		{
 			Component c = Attach((Component)Activator.CreateInstance(type, true));
 			// Awake and OnEnable run at once on an active object.
