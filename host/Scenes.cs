@@ -213,6 +213,7 @@ public static class Scenes
 			part.AddComponent<CircleCollider2D>();
 			GameObject bodyPart = Child("Body", part, typeof(Rigidbody2D), typeof(BodyParts), typeof(PhaseII), typeof(HingeJoint2D));
 			bodyPart.GetComponent<HingeJoint2D>().connectedBody = body;
+			bodyPart.GetComponent<HingeJoint2D>().enableCollision = true;
 			part.AddComponent<HingeJoint2D>().connectedBody = bodyPart.GetComponent<Rigidbody2D>();
 			Child("Core", Child("Head Back", Child("Head Front", Child("Neck", bodyPart)))).layer = 20;
 		}
