@@ -49,17 +49,21 @@ static class Play
 	/// <summary>
 	/// From the start screen through the menu into a level, with these vehicles as the recent ones.
 	/// </summary>
-	public static GM Level(int level, string recentP1 = "", string recentP2 = "")
+	public static GM Level(int level, string recentP1 = null, string recentP2 = "")
 	{
 		Start();
 		return Enter(level, recentP1, recentP2);
 	}
 
-	public static GM Enter(int level, string recentP1 = "", string recentP2 = "")
+	// Without recent vehicles the start screen makes their files.
+	public static GM Enter(int level, string recentP1 = null, string recentP2 = "")
 	{
-		Directory.CreateDirectory(Saves);
-		File.WriteAllText(Saves + "RecentP1.txt", recentP1);
-		File.WriteAllText(Saves + "RecentP2.txt", recentP2);
+		if (recentP1 != null)
+		{
+			Directory.CreateDirectory(Saves);
+			File.WriteAllText(Saves + "RecentP1.txt", recentP1);
+			File.WriteAllText(Saves + "RecentP2.txt", recentP2);
+		}
 		Run("down Space\nframes 1\nup Space\nframes 1\nclick \"Level " + level + "\"\nframes 3");
 		return Manager;
 	}
