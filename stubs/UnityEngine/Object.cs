@@ -47,11 +47,6 @@ namespace UnityEngine
 			return base.GetHashCode();
 		}
 
-		public override string ToString()
-		{
-			return name;
-		}
-
 		/// <summary>
 		/// Takes effect at the end of the frame.
 		/// </summary>
@@ -163,10 +158,6 @@ namespace UnityEngine
 		public int layer;
 		public bool activeSelf { get; internal set; } = true;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(typeof(Transform), name)
 		{
 		}
@@ -205,7 +196,6 @@ namespace UnityEngine
 		internal Component Attach(Component c)
 		{
 			c.gameObject = this;
-			c.order = Engine.made++;
 			components.Add(c);
 			if (c is MonoBehaviour mb)
 				Engine.scripts.Add(mb);
@@ -298,7 +288,6 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
-		internal int order;
 		internal bool awoken;
 		internal bool started;
 
@@ -307,8 +296,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
 		public T GetComponent<T>()
 		{
