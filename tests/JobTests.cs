@@ -340,9 +340,10 @@ public class JobTests
 	[Fact]
 	public void Job15_PartsSetThemselvesUp()
 	{
-		Play.Fight(Play.Cockpit + "2,6,1 3,6,26 4,3,1 4,2,2", Play.Cockpit2);
-		// A joint to a spike is three times as strong.
+		Play.Fight(Play.Cockpit + "2,6,1 3,6,26 8,6,26,180 9,6,1 4,3,1 4,2,2", Play.Cockpit2);
+		// A joint to or from a spike is three times as strong.
 		Assert.Equal(6000, Play.Get<FixedJoint2D>("Part1 2, 6").breakForce);
+		Assert.Equal(6000, Play.Get<FixedJoint2D>("Part26 8, 6").breakForce);
 		Assert.Equal(3, Play.Find("Part26 3, 6").transform.localScale.x);
 		GameObject wheel = Play.Find("Part2 4, 2");
 		Assert.Equal(9, wheel.layer);

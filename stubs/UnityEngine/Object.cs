@@ -82,7 +82,8 @@ namespace UnityEngine
 		/// </summary>
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+			// Keyed by reference: a destroyed object equals null.
+			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject copy = CopyTree((GameObject)original, null, map, pairs);
 			foreach (KeyValuePair<Component, Component> pair in pairs)
