@@ -119,7 +119,7 @@ public static class Scenes
 	}
 
 	// A UI prefab.
-	static GameObject Canvas(string name, string tag)
+	static GameObject UIPrefab(string name, string tag)
 	{
 		GameObject go = Engine.Asset(new GameObject(name, typeof(RectTransform)));
 		go.tag = tag;
@@ -128,7 +128,7 @@ public static class Scenes
 
 	static void MakePrefabs()
 	{
-		canvas1 = Canvas("Canvas", "Canvas");
+		canvas1 = UIPrefab("Canvas", "Canvas");
 		GameObject pause = UI("Pause Menu", canvas1);
 		Button("Resume", pause, "ClickResume");
 		Button("Restart", pause, "ClickRestart");
@@ -167,7 +167,7 @@ public static class Scenes
 		Button("Victory Exit", victory, "ClickExit");
 		UI("UI Image Thing", canvas1, typeof(Image)).tag = "UI Image Thing";
 
-		canvas2 = Canvas("Canvas 2", "Canvas2");
+		canvas2 = UIPrefab("Canvas 2", "Canvas2");
 		for (int i = 1; i <= 29; i++)
 			Button("Part " + i, canvas2, "ClickPart", i);
 		Button("Go", canvas2, "GoGame");
@@ -175,15 +175,15 @@ public static class Scenes
 		Button("Vehicles", canvas2, "ClickVehicles");
 		Button("Trash", canvas2, "ClickTrashMenu");
 
-		canvas3 = Canvas("Canvas 3", "Untagged");
+		canvas3 = UIPrefab("Canvas 3", "Untagged");
 		UI("Notifier", canvas3, typeof(Text));
 		UI("Content DLUB", canvas3);
 
-		thumbnail = Canvas("Vehicle TN", "TNs");
+		thumbnail = UIPrefab("Vehicle TN", "TNs");
 		thumbnail.AddComponent<Button>();
 		UI("TEXT", thumbnail, typeof(Text));
 		UI("Image", thumbnail, typeof(Image));
-		selection = Canvas("Selection Image", "Untagged");
+		selection = UIPrefab("Selection Image", "Untagged");
 		selection.AddComponent<Image>();
 
 		parts = new GameObject[30];
