@@ -100,11 +100,9 @@ namespace UnityEngine
 			copy.name = original.name + "(Clone)";
 			copy.transform.position = position;
 			copy.transform.localEulerAngles = new Vector3(0, 0, 2 * Mathf.Rad2Deg * (float)Math.Atan2(rotation.z, rotation.w));
-			foreach (GameObject go in copy.Tree().Where(go => go.activeInHierarchy).ToList())
-			{
-				foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
-					mb.Wake();
-			}
+			// Switched on like SetActive, so the copies get Awake and OnEnable.
+			copy.activeSelf = false;
+			copy.SetActive(((GameObject)original).activeSelf);
 			return copy;
 		}
 
