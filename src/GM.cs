@@ -608,7 +608,8 @@ public class GM : MonoBehaviour
 	
 	/// <summary>
 	/// Spawns static preview clones for every stored cell. The centre is spawned once at its first
-	/// cell in scan order, the bottom-left, and CI is set there.
+	/// cell in scan order, the bottom-left, and CI is set there. Its other three cells then hold the
+	/// same clone, as AddObject3 does.
 	/// </summary>
 	void LoadVehicle2(Vehicle vehicle)
 	{
@@ -675,6 +676,13 @@ public class GM : MonoBehaviour
 					}
 				}
 			}
+		}
+		if(vehicle.centered)
+		{
+			GameObject C = vehicle.clones[(int)vehicle.CI.x,(int)vehicle.CI.y];
+			vehicle.clones[(int)vehicle.CI.x+1,(int)vehicle.CI.y] = C;
+			vehicle.clones[(int)vehicle.CI.x+1,(int)vehicle.CI.y+1] = C;
+			vehicle.clones[(int)vehicle.CI.x,(int)vehicle.CI.y+1] = C;
 		}
 		// Reset so the next load or build places a centre again.
 		vehicle.centered = false;
@@ -1784,8 +1792,8 @@ public class GM : MonoBehaviour
 		
 		GameObject mainCam = Camera.main.gameObject;
 		
-		// Only the first canvas returns to its earlier state. canvas2 and canvas3 are always
-		// re-enabled.
+		// Only the first canvas returns to its earlier state. canvas2 comes back only while
+		// building; canvas3 is always re-enabled.
 		bool previousCanvasState = canvas.activeSelf;
 		
 		canvas.SetActive(false);
@@ -1807,7 +1815,7 @@ public class GM : MonoBehaviour
 		mainCam.SetActive(true);
 		TNCamera.gameObject.SetActive(false);
 		canvas.SetActive(previousCanvasState);
-		canvas2.SetActive(true);
+		canvas2.SetActive(!done);
 		canvas3.SetActive(true);
 		igGUIM.LoadVehicleTNs();
 	}

@@ -126,10 +126,10 @@ public class IngameGUIM : MonoBehaviour {
 		if (Input.GetKeyDown ("r") && canvas.activeSelf && state == 0) {
 			ClickRestart ();
 		}
-		// Enter saves only with a non-blank name holding no slash or backslash, since the name
-		// becomes part of a file path.
+		// Enter saves only with a cockpit and a non-blank name holding no slash or backslash, since
+		// the name becomes part of a file path.
 		if (state == 2) {
-			if (inputFieldP1.isFocused && inputFieldP1.text != string.Empty && inputFieldP1.text != " " && Input.GetKey(KeyCode.Return) && !inputFieldP1.text.Contains("/") && !inputFieldP1.text.Contains("\\")) {
+			if (inputFieldP1.isFocused && inputFieldP1.text != string.Empty && inputFieldP1.text != " " && gm.vehicleP1.hasCentre && Input.GetKey(KeyCode.Return) && !inputFieldP1.text.Contains("/") && !inputFieldP1.text.Contains("\\")) {
 				gm.DoSaveVehicleP1 (inputFieldP1.text);
 				inputFieldP1.text = string.Empty;
 				preState = state;
@@ -147,7 +147,7 @@ public class IngameGUIM : MonoBehaviour {
 			}
 		}
 		if (state == 3) {
-			if (inputFieldP2.isFocused && inputFieldP2.text != string.Empty && inputFieldP2.text != " " && Input.GetKey(KeyCode.Return) && !inputFieldP2.text.Contains("/") && !inputFieldP2.text.Contains("\\")) {
+			if (inputFieldP2.isFocused && inputFieldP2.text != string.Empty && inputFieldP2.text != " " && gm.vehicleP2.hasCentre && Input.GetKey(KeyCode.Return) && !inputFieldP2.text.Contains("/") && !inputFieldP2.text.Contains("\\")) {
 				gm.DoSaveVehicleP2 (inputFieldP2.text);
 				inputFieldP2.text = string.Empty;
 				preState = state;

@@ -70,7 +70,10 @@ public class JobTests
 	[Fact]
 	public void Job04_PartsAreChosenPlacedTurnedAndRemovedOnTheGrids()
 	{
-		GM gm = Play.Level(2);
+		GM gm = Play.Level(2, Play.Grid(Play.Cockpit));
+		// A loaded cockpit is removed whole by any of its cells.
+		Play.Run("mouse -5.5 4.5\ndown Mouse1\nframes 1\nup Mouse1\nframes 1");
+		Assert.Empty(GameObject.FindGameObjectsWithTag("cloneP1"));
 		// The cockpit's preview snaps to cell corners and fades outside the grids.
 		Play.Run("mouse -3.2 2.7\nframes 1");
 		SpriteRenderer preview = Object.FindObjectsOfType(typeof(SpriteRenderer)).Cast<SpriteRenderer>().Single(r => r.sortingOrder == 999);
@@ -224,7 +227,7 @@ public class JobTests
 	[Fact]
 	public void Job10_SavingWritesTheVehicleAndItsThumbnailAndRefreshesTheList()
 	{
-		Play.Level(2, Play.Grid(Play.Cockpit + "4,3,1"), Play.Grid(Play.Cockpit2 + "6,3,27"));
+		GM gm = Play.Level(2, Play.Grid(Play.Cockpit + "4,3,1"), Play.Grid(Play.Cockpit2 + "6,3,27"));
 		Play.Run("click Vehicles\nframes 1\nclick \"Save As P1\"\nframes 1\ntype \"InputField P1\" car\nframes 1\nclick \"Save P1\"\nframes 3");
 		Play.Run("click \"Save As P2\"\nframes 1\ntype \"InputField P2\" bike\ndown Return\nframes 1\nup Return\nframes 3");
 		Assert.Equal(Play.Grid(Play.Cockpit + "4,3,1"), File.ReadAllText(Play.Saves + "Vehicles/car.txt"));
@@ -237,6 +240,10 @@ public class JobTests
 		Assert.Equal("car", Play.Find("car").transform.FindChild("TEXT").GetComponent<Text>().text);
 		Assert.NotNull(Play.Find("bike").transform.FindChild("Image").GetComponent<Image>().sprite);
 		Assert.NotNull(Play.Find("Main Camera"));
+		// A save in the fight leaves the part buttons and Go off.
+		Play.Run("click Back\nframes 1\nclick Go\nframes 2\ndown Escape\nframes 1\nup Escape\nframes 1\nclick Vehicles\nframes 1\nclick \"Save As P1\"\nframes 1\ntype \"InputField P1\" won\nframes 1\nclick \"Save P1\"\nframes 3");
+		Assert.True(File.Exists(Play.Saves + "Vehicles/won.txt"));
+		Assert.False(gm.canvas2.activeSelf);
 	}
 
 	[Fact]

@@ -76,9 +76,10 @@ public class RuleTests
 		Button save = Play.Get<Button>("Save P1");
 		foreach (string name in new[] { "\"\"", "\" \"", "a/b", "a\\b", "ok" })
 		{
-			Play.Run("type \"InputField P1\" " + name + "\nframes 1");
+			Play.Run("type \"InputField P1\" " + name + "\ndown Return\nframes 1\nup Return\nframes 1");
 			Assert.False(save.interactable);
 		}
+		Assert.Empty(Directory.GetFiles(Play.Saves + "Vehicles"));
 
 		Play.Level(2, Play.Grid(Play.Cockpit));
 		Play.Run("click Vehicles\nframes 1\nclick \"Save As P1\"\nframes 1");
