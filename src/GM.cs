@@ -738,7 +738,9 @@ public class GM : MonoBehaviour
 		{
 			if(!tap) // Holding
 			{
-				if(vehicle.elements[(int)(position.x - vehicle.origin.x + xOffset), (int)position.y] == 0)
+				// The cockpit takes this cell and those to its right and above, so all four must be free.
+				if(vehicle.elements[(int)(position.x - vehicle.origin.x + xOffset), (int)position.y] == 0 && vehicle.elements[(int)(position.x - vehicle.origin.x + xOffset)+1, (int)position.y] == 0 &&
+				   vehicle.elements[(int)(position.x - vehicle.origin.x + xOffset), (int)position.y+1] == 0 && vehicle.elements[(int)(position.x - vehicle.origin.x + xOffset)+1, (int)position.y+1] == 0)
 				{
 					Debug.Log("azxazxad");
 					if(!vehicle.hasCentre) // Can't place a centre if there is a centre

@@ -107,6 +107,10 @@ public class JobTests
 		Play.Place(-6.5f, 3.5f);
 		Play.Place(-3.5f, 6.5f);
 		Assert.Equal(4, gm.vehicleP1.elements.Cast<float>().Count(e => e == 9));
+		// Nor does a cockpit cover a part beside it.
+		Play.Place(9.5f, 0.5f);
+		Assert.Equal(5, gm.vehicleP2.elements[9, 0]);
+		Assert.False(gm.vehicleP2.hasCentre);
 
 		// The right button removes a part, and a cockpit whole.
 		Play.Run("mouse -11.5 0.5\ndown Mouse1\nframes 1\nmouse -5.5 4.5\nframes 1\nup Mouse1\nframes 1");
