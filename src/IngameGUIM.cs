@@ -136,6 +136,9 @@ public class IngameGUIM : MonoBehaviour {
 				state = 1;
 				stateGOs [preState].SetActive (false);
 				imageThing.SetActive (true);
+				// As with the Save button, the marker leaves the thumbnails that the save rebuilds.
+				selectionImage.transform.parent = null;
+				selectedVehicle = string.Empty;
 			}
 
 			// The && binds tighter than ||, so this reads as "interactable and empty, or
@@ -154,6 +157,9 @@ public class IngameGUIM : MonoBehaviour {
 				state = 1;
 				stateGOs [preState].SetActive (false);
 				imageThing.SetActive (true);
+				// As with the Save button, the marker leaves the thumbnails that the save rebuilds.
+				selectionImage.transform.parent = null;
+				selectedVehicle = string.Empty;
 			}
 
 			if (saveButtP2.interactable && inputFieldP2.text == string.Empty || saveButtP2.interactable && inputFieldP2.text == " ") {

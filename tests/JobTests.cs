@@ -233,7 +233,7 @@ public class JobTests
 	{
 		GM gm = Play.Level(2, Play.Grid(Play.Cockpit + "4,3,1"), Play.Grid(Play.Cockpit2 + "6,3,27"));
 		Play.Run("click Vehicles\nframes 1\nclick \"Save As P1\"\nframes 1\ntype \"InputField P1\" car\nframes 1\nclick \"Save P1\"\nframes 3");
-		Play.Run("click \"Save As P2\"\nframes 1\ntype \"InputField P2\" bike\ndown Return\nframes 1\nup Return\nframes 3");
+		Play.Run("click car\nclick \"Save As P2\"\nframes 1\ntype \"InputField P2\" bike\ndown Return\nframes 1\nup Return\nframes 3");
 		Assert.Equal(Play.Grid(Play.Cockpit + "4,3,1"), File.ReadAllText(Play.Saves + "Vehicles/car.txt"));
 		// Player 2's vehicle is stored mirrored, as player 1 would build it.
 		Assert.Equal(Play.Grid(Play.Cockpit + "4,3,28"), File.ReadAllText(Play.Saves + "Vehicles/bike.txt"));
@@ -243,6 +243,9 @@ public class JobTests
 		Assert.Equal(500, thumbnail.height);
 		Assert.Equal("car", Play.Find("car").transform.FindChild("TEXT").GetComponent<Text>().text);
 		Assert.NotNull(Play.Find("bike").transform.FindChild("Image").GetComponent<Image>().sprite);
+		// Each save lists every vehicle once, and the marker of a selected one outlives the list.
+		Assert.Equal(new[] { "bike", "car" }, GameObject.FindGameObjectsWithTag("TNs").Select(t => t.name).OrderBy(n => n));
+		Assert.NotNull(Play.Find("Selection Image(Clone)"));
 		Assert.NotNull(Play.Find("Main Camera"));
 		// A save in the fight leaves the part buttons and Go off.
 		Play.Run("click Back\nframes 1\nclick Go\nframes 2\ndown Escape\nframes 1\nup Escape\nframes 1\nclick Vehicles\nframes 1\nclick \"Save As P1\"\nframes 1\ntype \"InputField P1\" won\nframes 1\nclick \"Save P1\"\nframes 3");
