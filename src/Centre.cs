@@ -13,7 +13,9 @@ public class Centre : MonoBehaviour
 
   void Start()
   {
-    igGUIM = GameObject.Find("Game Manager").GetComponent<IngameGUIM>();
+    GameObject manager = GameObject.Find("Game Manager");
+    if (manager != null)
+      igGUIM = manager.GetComponent<IngameGUIM>();
     sprite = gameObject.GetComponent<SpriteRenderer>();
     // Untagged objects keep playerNum 0, so neither collision branch below ever fires.
     if (gameObject.tag == "P1 Centre")
@@ -106,6 +108,7 @@ public class Centre : MonoBehaviour
       Rothinge[] rothinges = p[i].GetComponents<Rothinge>();
       Accelerator[] accelerators = p[i].GetComponents<Accelerator>();
       Shift[] shifts = p[i].GetComponents<Shift>();
+      Bomb[] bombs = p[i].GetComponents<Bomb>();
 
       // GetComponents returns an empty array rather than null, so the loops simply do nothing when
       // a part type is absent.
@@ -125,6 +128,8 @@ public class Centre : MonoBehaviour
         Deadify(accelerators);
       if (shifts != null)
         Deadify(shifts);
+      if (bombs != null)
+        Deadify(bombs);
     }
   }
   /// <summary>
@@ -180,6 +185,13 @@ public class Centre : MonoBehaviour
     }
   }
   void Deadify(Shift[] comp)
+  {
+    for (int i = 0; i < comp.Length; i++)
+    {
+      comp[i].dead = true;
+    }
+  }
+  void Deadify(Bomb[] comp)
   {
     for (int i = 0; i < comp.Length; i++)
     {

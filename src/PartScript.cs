@@ -27,30 +27,35 @@ public class PartScript : MonoBehaviour {
 	}
 
 	private void Disconnect(GameObject part, int depth) {
-		gameObject.layer = 13;
-		Wheel[] wheels = gameObject.GetComponents<Wheel> ();
-		Gyro[] gyroscopes = gameObject.GetComponents<Gyro> ();
-		Jet[] jets = gameObject.GetComponents<Jet> ();
+		part.layer = 13;
+		Wheel[] wheels = part.GetComponents<Wheel> ();
+		Gyro[] gyroscopes = part.GetComponents<Gyro> ();
+		Jet[] jets = part.GetComponents<Jet> ();
 
-		Spring[] springs = gameObject.GetComponents<Spring> ();
-		Piston[] pistons = gameObject.GetComponents<Piston> ();
-		Rothinge[] hinges = gameObject.GetComponents<Rothinge> ();
+		Spring[] springs = part.GetComponents<Spring> ();
+		Piston[] pistons = part.GetComponents<Piston> ();
+		Rothinge[] hinges = part.GetComponents<Rothinge> ();
 
 		if (wheels != null) {
 			Deadify (wheels);
-		} else if (gyroscopes != null) {
+		}
+		if (gyroscopes != null) {
 			Deadify (gyroscopes);
-		} else if (jets != null) {
+		}
+		if (jets != null) {
 			Deadify (jets);
-		} else if (springs != null) {
+		}
+		if (springs != null) {
 			Deadify (springs);
-		} else if (pistons != null) {
+		}
+		if (pistons != null) {
 			Deadify (pistons);
-		} else if (hinges != null) {
+		}
+		if (hinges != null) {
 			Deadify (hinges);
 		}
 
-		Joint2D[] joints = gameObject.GetComponents<Joint2D> ();
+		Joint2D[] joints = part.GetComponents<Joint2D> ();
 		depth++;
 		// Recursion stops after three levels of joints.
 		if (depth <= 3) {
@@ -61,7 +66,7 @@ public class PartScript : MonoBehaviour {
 	}
 
 	private bool CalculateConnected(GameObject part, int depth) {
-		Joint2D[] joints = gameObject.GetComponents<Joint2D> ();
+		Joint2D[] joints = part.GetComponents<Joint2D> ();
 		bool isConnected = false;
 		depth++;
 		if (depth > 3) {

@@ -22,6 +22,7 @@ public class PostRend : MonoBehaviour {
 			snap.Apply ();
 			byte[] _bytes = snap.EncodeToPNG ();
 			File.WriteAllBytes (pathBool, _bytes);
+			Destroy (snap);
 			// Cleared afterwards so only one shot is written per request.
 			pathBool = string.Empty;
 		}
