@@ -1806,7 +1806,7 @@ public class GM : MonoBehaviour
 		TNCamera.gameObject.SetActive(true);
 		TNCamera.aspect = 1.1f;
 		TNCamera.transform.position = new Vector3(camPos.x, camPos.y, TNCamera.transform.position.z);
-		TNCamera.GetComponent<PostRend>().pathBool = (path);
+		TNCamera.GetComponent<PostRend>().path = path;
 		
 		while(!File.Exists(path))
 		{
