@@ -1043,7 +1043,7 @@ public class GM : MonoBehaviour
 	// Sets the child objects of the centres to the between player's collision ignore layers and tags
 	void SetChild(GameObject go, int playerNum)
 	{
-		int okay = 0;
+		int layer = 0;
 		
 		// Objects on layer 20 keep their tag and layer, but their children are still visited.
 		if(go.layer != 20) // 20 is the charge layer... gotta wait for that to initialise
@@ -1054,13 +1054,13 @@ public class GM : MonoBehaviour
 				// Names ending in Front, or named Body, go to 18. Back goes to 19 and Neck to 22.
 				// Any other name goes to layer 0.
 				if((go.name.Length > 5 && go.name.Substring(go.name.Length-5,5) == "Front") || go.name == "Body")
-					okay = 18;
+					layer = 18;
 				else if(go.name.Length > 4 && go.name.Substring(go.name.Length-4,4) == "Back")
-					okay = 19;
+					layer = 19;
 				else if(go.name == "Neck")
-					okay = 22;
+					layer = 22;
 				
-				go.layer = okay;
+				go.layer = layer;
 			}
 			
 			// Setting the tags
@@ -1760,20 +1760,18 @@ public class GM : MonoBehaviour
 	/// </summary>
 	public void DoSaveVehicleP1(string name)
 	{
-		Vehicle vehicle = vehicleP1;
 		string path = (Application.persistentDataPath + "/Saves/Vehicles/"+name+".txt");
 		File.WriteAllText(path, string.Empty);
-		SaveVehicle(vehicle, path);
+		SaveVehicle(vehicleP1, path);
 		ScreenshotTN(name, new Vector2(-6.5f,5));
 	}
 	public void DoSaveVehicleP2(string name)
 	{
-		Vehicle vehicle = vehicleP2;
 		string path = (Application.persistentDataPath + "/Saves/Vehicles/"+name+".txt");
 		File.WriteAllText(path, string.Empty);
 		// Player two's design is mirrored into player one's orientation, so any saved design opens
 		// on either side.
-		SaveVehicleReversed(vehicle, path);
+		SaveVehicleReversed(vehicleP2, path);
 		ScreenshotTN(name, new Vector2(6.5f,5));
 	}
 	
@@ -1933,20 +1931,20 @@ public class GM : MonoBehaviour
 				}
 				else if(elems[j,i] == 27 || elems[j,i] == 28)
 				{
-					int fres = 0;
+					int mirroredAngle = 0;
 					if(angles[j,i] == 0)
-						fres = 0;
+						mirroredAngle = 0;
 					else if(angles[j,i] == 90)
-						fres = 270;
+						mirroredAngle = 270;
 					else if(angles[j,i] == 180)
-						fres = 180;
+						mirroredAngle = 180;
 					else if(angles[j,i] == 270)
-						fres = 90;
+						mirroredAngle = 90;
 					
-					if(fres >= 360)
-						fres-=360;
+					if(mirroredAngle >= 360)
+						mirroredAngle-=360;
 					
-					body+= fres +":";
+					body+= mirroredAngle +":";
 				}
 				else
 				{
@@ -2149,20 +2147,20 @@ public class GM : MonoBehaviour
 				}
 				else if(elem == 27 || elem == 28)
 				{
-					int fres = 0;
+					int mirroredAngle = 0;
 					if(angle == 0)
-						fres = 0;
+						mirroredAngle = 0;
 					else if(angle == 90)
-						fres = 270;
+						mirroredAngle = 270;
 					else if(angle == 180)
-						fres = 180;
+						mirroredAngle = 180;
 					else if(angle == 270)
-						fres = 90;
+						mirroredAngle = 90;
 					
-					if(fres >= 360)
-						fres-=360;
+					if(mirroredAngle >= 360)
+						mirroredAngle-=360;
 					
-					a[i,j] = fres;
+					a[i,j] = mirroredAngle;
 				}
 				else
 				{

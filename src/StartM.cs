@@ -49,8 +49,8 @@ public class StartM : MonoBehaviour
 		{
 			// yVelocity carries SmoothDamp's state between frames. The text eases toward y 13.246
 			// over about smoothTime seconds.
-			float newSide = Mathf.SmoothDamp(faText.localPosition.y, 13.246f, ref yVelocity, smoothTime);
-			faText.localPosition = new Vector2(faText.localPosition.x, newSide);
+			float newY = Mathf.SmoothDamp(faText.localPosition.y, 13.246f, ref yVelocity, smoothTime);
+			faText.localPosition = new Vector2(faText.localPosition.x, newY);
 		}
 
 		// Reaching x 17 or pressing click, space or escape loads scene index 1.
