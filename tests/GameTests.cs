@@ -5,12 +5,12 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test for each job of the game, played through the host.
+/// One test for each thing the game does, played through the host.
 /// </summary>
-public class JobTests
+public class GameTests
 {
 	[Fact]
-	public void Job01_StartScreenMakesTheSavesEasesTheTextInShowsTheVehicleAndOpensTheMenu()
+	public void StartScreenMakesTheSavesEasesTheTextInShowsTheVehicleAndOpensTheMenu()
 	{
 		Play.Start();
 		Transform title = Play.Find("Title").transform;
@@ -28,7 +28,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job02_MenuLoadsTheLevelAndFlexMakesEveryJointAHinge()
+	public void MenuLoadsTheLevelAndFlexMakesEveryJointAHinge()
 	{
 		Play.Start();
 		Play.Run("down Space\nframes 1\nup Space\nframes 1\nclick Flex\nclick \"Level 3\"\nframes 2");
@@ -47,7 +47,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job03_QuickPlayFightsAtOnceWithSavedVehiclesAndTheMenuClearsIt()
+	public void QuickPlayFightsAtOnceWithSavedVehiclesAndTheMenuClearsIt()
 	{
 		Play.Start();
 		Play.Run("down Space\nframes 1\nup Space\nframes 1\nclick \"Quick Play\"\nframes 2");
@@ -68,7 +68,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job04_PartsAreChosenPlacedTurnedAndRemovedOnTheGrids()
+	public void PartsAreChosenPlacedTurnedAndRemovedOnTheGrids()
 	{
 		GM gm = Play.Level(2, Play.Grid(Play.Cockpit));
 		// A loaded cockpit is removed whole by any of its cells.
@@ -120,7 +120,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job05_TheFightNeedsBothCockpitsThenBuildsTheVehiclesAndSavesThemAsRecent()
+	public void TheFightNeedsBothCockpitsThenBuildsTheVehiclesAndSavesThemAsRecent()
 	{
 		GM gm = Play.Level(2);
 		Text notifier = Play.Get<Text>("Notifier");
@@ -150,7 +150,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job06_TheRecentVehiclesComeBackWhenALevelStarts()
+	public void TheRecentVehiclesComeBackWhenALevelStarts()
 	{
 		GM gm = Play.Fight(Play.Cockpit + "4,3,1,90", Play.Cockpit2);
 		Play.Run("down Escape\nframes 1\nup Escape\nframes 1\nclick Exit\nframes 2\nclick \"Level 3\"\nframes 2");
@@ -163,7 +163,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job07_StagesChangeGravityLightAndDropCrates()
+	public void StagesChangeGravityLightAndDropCrates()
 	{
 		Play.Fight(Play.Cockpit, Play.Cockpit2, 3);
 		Assert.All(Object.FindObjectsOfType(typeof(Rigidbody2D)), body => Assert.Equal(0, ((Rigidbody2D)body).gravityScale));
@@ -188,7 +188,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job08_InBuildModeSpaceAfterTheStartReloadsTheLevel()
+	public void InBuildModeSpaceAfterTheStartReloadsTheLevel()
 	{
 		Play.Fight(Play.Cockpit, Play.Cockpit2, 3);
 		Play.Press("Space");
@@ -204,7 +204,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job09_PauseStopsTimeAndResumesRestartsOrExits()
+	public void PauseStopsTimeAndResumesRestartsOrExits()
 	{
 		GM gm = Play.Level(2);
 		Play.Press("Escape");
@@ -229,7 +229,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job10_SavingWritesTheVehicleAndItsThumbnailAndRefreshesTheList()
+	public void SavingWritesTheVehicleAndItsThumbnailAndRefreshesTheList()
 	{
 		GM gm = Play.Level(2, Play.Grid(Play.Cockpit + "4,3,1"), Play.Grid(Play.Cockpit2 + "6,3,27"));
 		Play.Run("click Vehicles\nframes 1\nclick \"Save As P1\"\nframes 1\ntype \"InputField P1\" car\nframes 1\nclick \"Save P1\"\nframes 3");
@@ -254,7 +254,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job11_TheListLoadsAVehicleForEitherPlayerAndDeletesIt()
+	public void TheListLoadsAVehicleForEitherPlayerAndDeletesIt()
 	{
 		Play.Start();
 		Play.Save("car", Play.Cockpit + "3,3,27,90");
@@ -282,7 +282,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job12_TrashClearsTheChosenVehicle()
+	public void TrashClearsTheChosenVehicle()
 	{
 		GM gm = Play.Level(2, Play.Grid(Play.Cockpit + "4,3,1"), Play.Grid(Play.Cockpit2));
 		Play.Run("click Trash\nframes 1\nclick \"P1 Trash\"");
@@ -296,7 +296,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job13_AHitOnACockpitWinsTheRoundOnce()
+	public void AHitOnACockpitWinsTheRoundOnce()
 	{
 		Play.Fight(Play.Cockpit + "4,3,5", Play.Cockpit2);
 		// Its own parts don't count.
@@ -314,7 +314,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job14_PartsAnswerTheirPlayersButtonsUntilDead()
+	public void PartsAnswerTheirPlayersButtonsUntilDead()
 	{
 		Play.Fight(Play.Cockpit + "4,3,1 4,2,2 3,3,5 2,3,3 7,3,11 1,6,1 2,6,12 4,6,1 5,6,13 7,6,27 8,6,10 9,6,16 0,6,15", Play.Cockpit2 + "6,3,1");
 		Play.Run("down \"P1 Right\"\ndown \"P1 Jets\"\ndown \"P1 Special\"\ndown \"P1 Up-special\"\nframes 3");
@@ -352,7 +352,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job15_PartsSetThemselvesUp()
+	public void PartsSetThemselvesUp()
 	{
 		Play.Fight(Play.Cockpit + "2,6,1 3,6,26 8,6,26,180 9,6,1 4,3,1 4,2,2", Play.Cockpit2);
 		// A joint to or from a spike is three times as strong.
@@ -370,7 +370,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job16_TheCameraFramesTheBuildAreaThenFollowsThePlayers()
+	public void TheCameraFramesTheBuildAreaThenFollowsThePlayers()
 	{
 		Play.Level(2, Play.Grid(Play.Cockpit), Play.Grid(Play.Cockpit2));
 		Camera.main.orthographicSize = 3;
@@ -394,7 +394,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job17_TheTesterShortcutOpensTheTesterVehicleForPlayer1()
+	public void TheTesterShortcutOpensTheTesterVehicleForPlayer1()
 	{
 		Play.Start();
 		Play.Save("tester", Play.Cockpit + "4,3,1");
