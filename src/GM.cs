@@ -1817,10 +1817,6 @@ public class GM : MonoBehaviour
 		canvas.SetActive(previousCanvasState);
 		canvas2.SetActive(!done);
 		canvas3.SetActive(true);
-		// The old thumbnails are found only now that the canvas is on again.
-		GameObject[] TNs = GameObject.FindGameObjectsWithTag("TNs");
-		for(int i = 0; i < TNs.Length; i++)
-			Destroy(TNs[i]);
 		igGUIM.LoadVehicleTNs();
 	}
 

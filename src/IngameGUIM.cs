@@ -370,6 +370,10 @@ public class IngameGUIM : MonoBehaviour {
 
 		RectTransform rt = scrollView.transform.GetChild (1).GetChild (0).GetComponent<RectTransform>();
 		Vector3 pos = rt.localPosition;
+		// The old thumbnails are the content's children, so they are found even while the canvas is off.
+		for (int i = 0; i < rt.transform.childCount; i++) {
+			Destroy (rt.transform.GetChild (i).gameObject);
+		}
 		for (int i = 0; i < vehicleNames.Length; i++) {
 			GameObject clone = Instantiate(vehicleTNPrefab, new Vector2(0f, 0f), new Quaternion (0, 0, 0, 0)) as GameObject;
 			clone.name = vehicleNames [i];
